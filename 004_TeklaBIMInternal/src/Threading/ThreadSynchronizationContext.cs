@@ -47,9 +47,10 @@ namespace Tekla.BIM.Internal.Threading
             // With no pump there is nothing to stop, and the caller must drain TaskQueue itself.
             if (this.pump != null)
             {
-                // This only sets the flag, so a pump waiting on an empty queue keeps blocking
-                // until another task arrives or the queue is released.
+                // Stopping sets the flag, and disposing the queue releases a pump waiting on it
+                // and cancels the work still queued, so waiting Send callers return.
                 this.pump.Stop();
+                this.taskQueue.Dispose();
             }
         }
 

@@ -45,7 +45,7 @@ namespace Tekla.BIM.Diagnostics
                     throw new ArgumentNullException("write");
                 }
 
-                if (write == null)
+                if (writeLine == null)
                 {
                     throw new ArgumentNullException("writeLine");
                 }

@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Reflection;
+using DotNetKit;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tekla.Tests
+{
+    public class DotNetKitTests
+    {
+        private static IFileReader Ini(params string[] lines)
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllLines(file, lines);
+            return new FileReader(file);
+        }
+
+        [Fact]
+        public void ReadPropertyTakesTheLastUncommentedLineAndExpandsReferences()
+        {
+            var reader = Ini(
+                "set ROOT=c:\\old",
+                "set ROOT=c:\\tekla",
+                "// set ROOT=c:\\commented",
+                "set MODELS=%ROOT%\\models",
+                "set UNSET=%NOWHERE%\\x",
+                "set SELF=%SELF%;more");
+
+            Assert.Equal("c:\\tekla", IniFileParserHelper.ReadProperty(reader, "ROOT"));
+            Assert.Equal("c:\\tekla\\models", IniFileParserHelper.ReadProperty(reader, "MODELS"));
+            Assert.Equal("%NOWHERE%\\x", IniFileParserHelper.ReadProperty(reader, "UNSET"));
+            Assert.Equal("%SELF%;more", IniFileParserHelper.ReadProperty(reader, "SELF"));
+            Assert.Equal(string.Empty, IniFileParserHelper.ReadProperty(reader, "MISSING"));
+            Assert.Throws<ArgumentNullException>(() => IniFileParserHelper.ReadProperty(null, "ROOT"));
+        }
+
+        [Fact]
+        public void RegisterResolverLoadsFromFeaturesUserExtensionsAndExternalFolders()
+        {
+            var id = Guid.NewGuid().ToString("N");
+            var features = AssemblyFactory.NewFolder();
+            var user = AssemblyFactory.NewFolder();
+            var external = AssemblyFactory.NewFolder();
+            AssemblyFactory.Emit(features, "ResolverFeatures" + id);
+            AssemblyFactory.Emit(user, "ResolverUser" + id);
+            AssemblyFactory.Emit(external, "ResolverExternal" + id);
+
+            ExtensionsReferencesResolver.RegisterResolver(features + ";Features", user, new[] { external });
+
+            Assert.Equal(features, Path.GetDirectoryName(Assembly.Load("ResolverFeatures" + id + ", Version=1.0.0.0").Location));
+            Assert.Equal(user, Path.GetDirectoryName(Assembly.Load("ResolverUser" + id + ", Version=1.0.0.0").Location));
+            var byName = Assembly.Load("ResolverExternal" + id + ", Version=2.0.0.0");
+            Assert.Equal(new Version(1, 0, 0, 0), byName.GetName().Version);
+            Assert.Equal(external, Path.GetDirectoryName(byName.Location));
+        }
+
+        [Fact]
+        public void RegisterResolverWithCustomPathsLoadsOnlyFromThem()
+        {
+            var id = Guid.NewGuid().ToString("N");
+            var custom = AssemblyFactory.NewFolder();
+            var other = AssemblyFactory.NewFolder();
+            AssemblyFactory.Emit(custom, "ResolverCustom" + id);
+            AssemblyFactory.Emit(other, "ResolverOther" + id);
+
+            ExtensionsReferencesResolver.RegisterResolver(new[] { custom });
+
+            Assert.Equal(custom, Path.GetDirectoryName(Assembly.Load("ResolverCustom" + id).Location));
+            Assert.ThrowsAny<IOException>(() => Assembly.Load("ResolverOther" + id));
+        }
+    }
+}
