@@ -119,30 +119,30 @@ namespace Tekla.BIM.Geometry
             {
                 var line = new Segment2(startPoint, endPoint);
                 var halfLength = line.Length() / 2;
-                var cental = line.Direction * halfLength;
+                var cental = line.Origin;
 
-                // The general circumcenter formula runs only when arcPoint is no more than about
-                // halfLength from cental. Otherwise cental itself becomes the center and limit is
-                // set.
+                // cental is the chord's middle. The general circumcenter formula runs only when
+                // arcPoint is no more than about halfLength from it. Otherwise cental itself becomes
+                // the center and limit is set.
                 if (new Segment2(cental, arcPoint).Length() - halfLength < GeometryTolerance.Model.Distance)
                 {
-                    Vector2 zeroPt; // Local zero point is needed to increase precision.
-                    zeroPt.X = zeroPt.Y = 0d;
+                    Vector2 zeroPt = startPoint; // Local zero point is needed to increase precision.
 
                     var sp = arcPoint - zeroPt;
                     var ep = endPoint - zeroPt;
 
                     // d is twice the 2D cross product of sp and ep, and is zero when they are
                     // parallel. The two lines below give the center of the circle through the zero
-                    // point, sp and ep. For sp (2,0) and ep (0,2), d is 8 and the center is (1,1).
+                    // point, sp and ep relative to the zero point, and adding the zero point moves
+                    // it back. For sp (2,0) and ep (0,2), d is 8 and the relative center is (1,1).
                     var d = 2 * ((sp.X * ep.Y) - (sp.Y * ep.X));
                     // double.Epsilon is the smallest positive double, so only a d of exactly zero
                     // is rejected. Nearly parallel vectors still divide and can give a very
                     // distant center.
                     if (Math.Abs(d) > double.Epsilon)
                     {
-                        cirumCentre.X = ((ep.Y * sp.SquaredLength) - (sp.Y * ep.SquaredLength)) / d;
-                        cirumCentre.Y = ((sp.X * ep.SquaredLength) - (ep.X * sp.SquaredLength)) / d;
+                        cirumCentre.X = zeroPt.X + (((ep.Y * sp.SquaredLength) - (sp.Y * ep.SquaredLength)) / d);
+                        cirumCentre.Y = zeroPt.Y + (((sp.X * ep.SquaredLength) - (ep.X * sp.SquaredLength)) / d);
                         success = true;
                     }
                 }

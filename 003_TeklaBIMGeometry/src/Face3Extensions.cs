@@ -47,7 +47,7 @@ namespace Tekla.BIM.Geometry
         public static IList<Segment3> GetEdgeSegments(this Face3 face)
         {
             // The loop is closed: the last segment runs from the last point back to the first.
-            return face.Points.ToLinkedSegmentList(linkEndPoint: true, includeStartPointAgainAtTheEnd: true);
+            return face.Points.ToLinkedSegmentList(asClosedLoop: true);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace Tekla.BIM.Geometry
             List<Segment3> cutEdgeSegments = new List<Segment3>();
             foreach (Face3 cut in face.Cuts)
             {
-                cutEdgeSegments.AddRange(cut.Points.ToLinkedSegmentList(linkEndPoint: true, includeStartPointAgainAtTheEnd: true));
+                cutEdgeSegments.AddRange(cut.Points.ToLinkedSegmentList(asClosedLoop: true));
             }
 
             return cutEdgeSegments;
