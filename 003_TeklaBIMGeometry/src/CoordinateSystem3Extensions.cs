@@ -14,8 +14,10 @@ namespace Tekla.BIM.Geometry
         /// <param name="origin">The origin of the system.</param>
         public static CoordinateSystem3 GetLocalCoordinateSystem(this UnitVector3 unitZ, Vector3 origin)
         {
-            // The world axis least aligned with Z gives an X axis that is well defined.
-            var helper = System.Math.Abs(unitZ.X) < 0.9 ? UnitVector3.UnitX : UnitVector3.UnitY;
+            // X is perpendicular to Z and to world Z, or to world Y when Z is near world Z, so the
+            // system for world Z is the work plane.
+            const double nearAxis = 1d / 64d;
+            var helper = System.Math.Abs(unitZ.X) < nearAxis && System.Math.Abs(unitZ.Y) < nearAxis ? UnitVector3.UnitY : UnitVector3.UnitZ;
             var unitX = helper.UnitCross(unitZ);
             return new CoordinateSystem3(origin, unitX, unitZ.UnitCross(unitX), unitZ);
         }

@@ -15,16 +15,16 @@ namespace Tekla.BIM.Internal.Threading
 
         public Exception Exception { get; private set; }
 
-        internal override void Execute()
+        protected override void Invoke(SendOrPostCallback callback, object state)
         {
             try
             {
-                base.Execute();
+                base.Invoke(callback, state);
             }
             catch (Exception e)
             {
-                // Swallowing here keeps the pump thread alive after a failing callback, and
-                // completion is still signalled by the base class.
+                // Swallowing here keeps the pump thread alive after a failing callback, and the
+                // base class signals completion only after the exception is stored.
                 this.Exception = e;
             }
         }

@@ -88,13 +88,22 @@ namespace Tekla.BIM.Internal.Threading
             {
                 // The callback runs outside the lock so that Cancel is not blocked for its
                 // duration.
-                this.callback.Invoke(this.callbackStateObject);
+                this.Invoke(this.callback, this.callbackStateObject);
             }
             finally
             {
                 // Set in finally so that waiters are released even when the callback throws.
                 this.completed.Set();
             }
+        }
+
+        /// <summary>
+        /// Runs the callback before completion is signalled, so an override can record its outcome
+        /// for the waiters.
+        /// </summary>
+        protected virtual void Invoke(SendOrPostCallback callback, object state)
+        {
+            callback.Invoke(state);
         }
     }
 }
