@@ -70,5 +70,21 @@ namespace Tekla.Tests
             Assert.Equal(custom, Path.GetDirectoryName(Assembly.Load("ResolverCustom" + id).Location));
             Assert.ThrowsAny<IOException>(() => Assembly.Load("ResolverOther" + id));
         }
+
+        [Fact]
+        public void HostFoldersAndVersionComeFromTheHostLibraries()
+        {
+            var assemblies = Path.GetDirectoryName(typeof(CommonInteropData).Assembly.Location);
+            Assert.Equal(assemblies, CommonInteropData.GetBinDir());
+            Assert.Equal("21.0", CommonInteropData.GetVersionLabelText());
+
+            var programData = CommonInteropData.GetProgramDataFolder();
+            Assert.Equal("21.0", Path.GetFileName(programData));
+            Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Path.GetDirectoryName(Path.GetDirectoryName(programData)));
+
+            var home = Environment.GetEnvironmentVariable("HOME") ?? "%HOME%";
+            Assert.Equal(home + "/tsappdata/21.0", CommonInteropData.GetTsAppDataFolder());
+            Assert.Equal(CommonInteropData.GetTsAppDataFolder(), CommonInteropData.GetUserDataFolder());
+        }
     }
 }

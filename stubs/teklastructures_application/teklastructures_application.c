@@ -1,7 +1,7 @@
 /*
  * Stand-in: a plain stand-in of the host application's native library, not the host itself. It gives
  * fixed applied values, one set per material type, for the entry points that 006's public calls reach.
- * Built into libteklastructures_application.so beside the assemblies (stubs/Native.targets); the struct
+ * Built into libteklastructures_application.so beside the assemblies (stubs/Host.targets); the struct
  * layouts agree with stubs/Tekla.Structures/ModelInternal.cs.
  */
 #include <string.h>
