@@ -71,9 +71,11 @@ namespace Tekla.Tests
             context.Send(_ => pumpThread = Thread.CurrentThread, null);
             Assert.Equal(ApartmentState.STA, pumpThread.GetApartmentState());
 
-            context.Post(_ => gate.WaitOne(), null);
+            var started = new ManualResetEvent(false);
+            context.Post(_ => { started.Set(); gate.WaitOne(); }, null);
+            Assert.True(started.WaitOne(5000));
             var waiting = Task.Run(() => context.Send(_ => { }, null));
-            Thread.Sleep(100);
+            Assert.True(SpinWait.SpinUntil(() => context.TaskQueue.HasWork, 5000));
             context.Dispose();
             Assert.True(waiting.Wait(5000));
             gate.Set();
