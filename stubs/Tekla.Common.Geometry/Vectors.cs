@@ -157,7 +157,7 @@ namespace Tekla.Common.Geometry
             return (this.X * other.X) + (this.Y * other.Y) + (this.Z * other.Z);
         }
 
-        public Vector3 Cross(Vector3 other)
+        internal Vector3 Cross(Vector3 other)
         {
             return new Vector3(
                 (this.Y * other.Z) - (this.Z * other.Y),
