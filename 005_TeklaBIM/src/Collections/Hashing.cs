@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 
 namespace Tekla.BIM.Collections
 {
@@ -16,22 +17,11 @@ namespace Tekla.BIM.Collections
                 foreach (var value in values)
                 {
                     var items = value as IEnumerable;
-                    hash = (hash * 31) + (items != null && !(value is string) ? GetHashCode(Items(items)) : (value == null ? 0 : value.GetHashCode()));
+                    hash = (hash * 31) + (items != null && !(value is string) ? GetHashCode(items.Cast<object>().ToArray()) : (value == null ? 0 : value.GetHashCode()));
                 }
 
                 return hash;
             }
-        }
-
-        private static object[] Items(IEnumerable items)
-        {
-            var list = new ArrayList();
-            foreach (var item in items)
-            {
-                list.Add(item);
-            }
-
-            return list.ToArray();
         }
     }
 }
