@@ -46,14 +46,32 @@ namespace Tekla.Tests
             AssemblyFactory.Emit(features, "ResolverFeatures" + id);
             AssemblyFactory.Emit(user, "ResolverUser" + id);
             AssemblyFactory.Emit(external, "ResolverExternal" + id);
+            AssemblyFactory.Emit(Directory.CreateDirectory(Path.Combine(user, "Features")).FullName, "ResolverUserFeatures" + id);
 
-            ExtensionsReferencesResolver.RegisterResolver(features + ";Features", user, new[] { external });
+            // Folders beside DotNetKit: the installation's plugins and an external path given relative to it.
+            var kit = Path.GetDirectoryName(typeof(ExtensionsReferencesResolver).Assembly.Location);
+            var plugins = Directory.CreateDirectory(Path.Combine(kit, "plugins", "Tekla")).FullName;
+            var relative = "ext" + id;
+            AssemblyFactory.Emit(plugins, "ResolverPlugins" + id);
+            AssemblyFactory.Emit(Directory.CreateDirectory(Path.Combine(kit, relative)).FullName, "ResolverRelative" + id);
+            try
+            {
+                ExtensionsReferencesResolver.RegisterResolver(features + ";Features", user, new[] { external, relative });
 
-            Assert.Equal(features, Path.GetDirectoryName(Assembly.Load("ResolverFeatures" + id + ", Version=1.0.0.0").Location));
-            Assert.Equal(user, Path.GetDirectoryName(Assembly.Load("ResolverUser" + id + ", Version=1.0.0.0").Location));
-            var byName = Assembly.Load("ResolverExternal" + id + ", Version=2.0.0.0");
-            Assert.Equal(new Version(1, 0, 0, 0), byName.GetName().Version);
-            Assert.Equal(external, Path.GetDirectoryName(byName.Location));
+                Assert.Equal(features, Path.GetDirectoryName(Assembly.Load("ResolverFeatures" + id + ", Version=1.0.0.0").Location));
+                Assert.Equal(user, Path.GetDirectoryName(Assembly.Load("ResolverUser" + id + ", Version=1.0.0.0").Location));
+                var byName = Assembly.Load("ResolverExternal" + id + ", Version=2.0.0.0");
+                Assert.Equal(new Version(1, 0, 0, 0), byName.GetName().Version);
+                Assert.Equal(external, Path.GetDirectoryName(byName.Location));
+                Assert.NotNull(Assembly.Load("ResolverPlugins" + id));
+                Assert.NotNull(Assembly.Load("ResolverRelative" + id));
+                Assert.ThrowsAny<IOException>(() => Assembly.Load("ResolverUserFeatures" + id));
+            }
+            finally
+            {
+                Directory.Delete(Path.Combine(kit, "plugins"), true);
+                Directory.Delete(Path.Combine(kit, relative), true);
+            }
         }
 
         [Fact]
@@ -85,6 +103,25 @@ namespace Tekla.Tests
             var home = Environment.GetEnvironmentVariable("HOME") ?? "%HOME%";
             Assert.Equal(home + "/tsappdata/21.0", CommonInteropData.GetTsAppDataFolder());
             Assert.Equal(CommonInteropData.GetTsAppDataFolder(), CommonInteropData.GetUserDataFolder());
+        }
+
+        [Fact]
+        public void HostFoldersWithoutTheHostLeaveTheBinFolderEmpty()
+        {
+            // DotNetKit and the native stand-ins in a folder that has no host executable above it.
+            var assemblies = Path.GetDirectoryName(typeof(CommonInteropData).Assembly.Location);
+            var folder = AssemblyFactory.NewFolder();
+            foreach (var file in Directory.GetFiles(assemblies, "*.so"))
+            {
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            }
+
+            File.Copy(Path.Combine(assemblies, "DotNetKit.dll"), Path.Combine(folder, "DotNetKit.dll"));
+            File.Copy(Path.Combine(assemblies, "DotNetKit.dll.config"), Path.Combine(folder, "DotNetKit.dll.config"));
+            var interop = Assembly.LoadFile(Path.Combine(folder, "DotNetKit.dll")).GetType(typeof(CommonInteropData).FullName);
+
+            Assert.Equal(string.Empty, interop.GetMethod("GetBinDir").Invoke(null, null));
+            Assert.Equal(CommonInteropData.GetTsAppDataFolder(), interop.GetMethod("GetTsAppDataFolder").Invoke(null, null));
         }
     }
 }

@@ -206,6 +206,9 @@ namespace Tekla.Tests
             Assert.False(xLine.TryGetPlaneWith(new Line3(V(0, 0, 1), Y), out plane));
             Assert.False(xLine.TryGetPlaneWith(new Line3(V(5, 0), -X), out plane));
             Assert.Throws<InvalidOperationException>(() => xLine.PlaneWith(new Line3(V(0, 0, 1), Y)));
+            Assert.True(xLine.TryGetPlaneWith(new Line3(V(3, 0), new UnitVector3(0, 1, 1)), out plane));
+            Assert.True(plane.Normal.ParallelTo(new UnitVector3(0, -1, 1)));
+            Assert.True(xLine.PlaneWith(new Line3(V(0, 0), Y)).Normal.ParallelTo(Z));
 
             var ySegment = new Segment3(V(0, 0, 3), V(0, 1, 3));
             Assert.True(new Segment3(V(0, 0, 3), V(1, 0, 3)).PlaneWith(ySegment).Normal.ParallelTo(Z));
@@ -214,6 +217,8 @@ namespace Tekla.Tests
             Assert.True(xLine.PlaneWith(new Segment3(V(0, 0, 1), V(1, 0, 1))).Normal.ParallelTo(Y));
             Assert.True(new Segment3(V(0, 0), V(0, 1)).PlaneWith(xLine).Normal.ParallelTo(Z));
             Assert.False(xLine.TryGetPlaneWith(new Segment3(V(2, 0), V(4, 0)), out plane));
+            Assert.True(new Line3(V(5, 0), Y).TryGetPlaneWith(new Segment3(V(0, 0), V(2, 0)), out plane));
+            Assert.True(plane.Normal.ParallelTo(Z));
             Assert.Throws<InvalidOperationException>(() => xLine.PlaneWith(new Segment3(V(0, 1, 1), V(0, 2, 1))));
         }
 

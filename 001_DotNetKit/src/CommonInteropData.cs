@@ -131,9 +131,10 @@ namespace DotNetKit
 
             if (string.IsNullOrEmpty(binDirFromRecursion))
             {
-                // With no process running, GetProcessPath returns an empty string, so binDir may
-                // stay empty and the search repeats on the next call.
-                binDirFromRecursion = Path.GetDirectoryName(GetProcessPath("TeklaStructures"));
+                // With no process running, GetProcessPath returns an empty string, which is kept,
+                // so binDir stays empty and the search repeats on the next call.
+                var processPath = GetProcessPath("TeklaStructures");
+                binDirFromRecursion = string.IsNullOrEmpty(processPath) ? processPath : Path.GetDirectoryName(processPath);
             }
             binDir = binDirFromRecursion;
             SetDllDirectory(binDir);

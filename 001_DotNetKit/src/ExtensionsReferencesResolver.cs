@@ -13,10 +13,10 @@ namespace DotNetKit
     public static class ExtensionsReferencesResolver
     {
         /// <summary>
-        /// CodeBase is a file URI; removing the scheme prefix gives a local path whose parent
-        /// folder is the base for relative paths.
+        /// CodeBase is a file URI; its local path gives the file whose parent folder is the base
+        /// for relative paths.
         /// </summary>
-        private static readonly string ExecutingPath = Directory.GetParent(typeof(ExtensionsReferencesResolver).Assembly.CodeBase.Replace(@"file:///", string.Empty)).ToString();
+        private static readonly string ExecutingPath = Directory.GetParent(new Uri(typeof(ExtensionsReferencesResolver).Assembly.CodeBase).LocalPath).ToString();
 
         /// <summary>
         /// Each dictionary maps an assembly full name to its file. When two files share a full
@@ -55,9 +55,9 @@ namespace DotNetKit
             CacheFeaturesReferenceDlls(featuresFolders, dllsToBeUsedAsReferecesForFeatures);
             CachePluginReferencesFromFolder(Path.Combine(ExecutingPath, @"plugins\Tekla"), new List<string>(), dllsToBeUsedAsReferecesForPluginsInInstallation);
 
-            // Files under a \Features\ subfolder of the user extensions folder are left out of
+            // Files under a Features subfolder of the user extensions folder are left out of
             // this index.
-            CachePluginReferencesFromFolder(userExtensionsFolder, new List<string> { "\\Features\\" }, dllsToBeUsedAsReferecesForPluginsInEnvironments);
+            CachePluginReferencesFromFolder(userExtensionsFolder, new List<string> { Path.DirectorySeparatorChar + "Features" + Path.DirectorySeparatorChar }, dllsToBeUsedAsReferecesForPluginsInEnvironments);
 
             if (externalPaths != null)
             {

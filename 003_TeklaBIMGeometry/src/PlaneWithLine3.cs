@@ -28,10 +28,12 @@ namespace Tekla.BIM.Geometry
                 return false;
             }
 
-            // Builds the plane from the other line's origin and two points of this line. The
-            // result is accepted below only if the whole other line lies in it, so skew lines
-            // return false.
-            plane = otherLine.Origin.PlaneWith(line);
+            // Builds the plane from a point of the other line and two points of this line. If the
+            // other line's origin lies on this line, a point 100 units along the other line is
+            // used instead. The result is accepted below only if the whole other line lies in it,
+            // so skew lines return false.
+            Vector3 point = line.Contains(otherLine.Origin, tolerance) ? otherLine.Origin + (otherLine.Direction * 100d) : otherLine.Origin;
+            plane = point.PlaneWith(line);
             return plane.Contains(otherLine, tolerance);
         }
 
@@ -53,10 +55,10 @@ namespace Tekla.BIM.Geometry
                 return false;
             }
 
-            // If the line's origin lies on the segment, it would be collinear with the segment's
-            // ends. In that case a point 100 units along the line is used instead, so that three
-            // non-collinear points can define the plane.
-            Vector3 point = segment.Contains(line.Origin) ? line.Origin + (line.Direction * 100d) : line.Origin;
+            // If the line's origin lies on the segment's line, it would be collinear with the
+            // segment's ends. In that case a point 100 units along the line is used instead, so
+            // that three non-collinear points can define the plane.
+            Vector3 point = line.Origin.Collinear(segment, tolerance) ? line.Origin + (line.Direction * 100d) : line.Origin;
             plane = point.PlaneWith(segment);
             // True only if the whole line lies in the plane built from the chosen point and the
             // segment. Skew inputs therefore give false.
