@@ -362,8 +362,9 @@ namespace Tekla.Tests
             Assert.Equal(-1.5, circle.Center.Y, 9);
             Assert.Equal(2.5, circle.Radius, 9);
             circle = new Circle2().FromThreePoints(new Vector2(1, 1), new Vector2(3, 1), new Vector2(2, 6));
-            Assert.Equal(new Vector2(2, 1), circle.Center);
-            Assert.Equal(1, circle.Radius, 9);
+            Assert.Equal(2, circle.Center.X, 9);
+            Assert.Equal(3.4, circle.Center.Y, 9);
+            Assert.Equal(2.6, circle.Radius, 9);
             Assert.Equal(0, new Circle2().FromThreePoints(new Vector2(1, 1), new Vector2(1, 1), new Vector2(2, 6)).Radius);
 
             var round = new Circle2(new Vector2(1, 1), 2);

@@ -80,6 +80,11 @@ namespace Tekla.Tests
             Assert.True(waiting.Wait(5000));
             gate.Set();
             Assert.True(pumpThread.Join(5000));
+
+            var idle = new ThreadSynchronizationContext(true);
+            idle.Send(_ => pumpThread = Thread.CurrentThread, null);
+            idle.Dispose();
+            Assert.True(pumpThread.Join(5000));
         }
 
         [Fact]

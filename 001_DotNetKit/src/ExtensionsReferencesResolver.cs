@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -30,7 +31,7 @@ namespace DotNetKit
 
         private static Dictionary<string, AssemblyNameAndPath> dllsToBeUsedAsReferecesForPluginsInEnvironments;
 
-        private static Dictionary<string, Assembly> cachedAssemblies;
+        private static ConcurrentDictionary<string, Assembly> cachedAssemblies;
 
         internal class AssemblyNameAndPath
         {
@@ -45,7 +46,7 @@ namespace DotNetKit
         /// </summary>
         public static void RegisterResolver(string featuresFolders, string userExtensionsFolder, IList<string> externalPaths = null)
         {
-            cachedAssemblies = new Dictionary<string, Assembly>();
+            cachedAssemblies = new ConcurrentDictionary<string, Assembly>();
 
             dllsToBeUsedAsReferecesForFeatures = new Dictionary<string, AssemblyNameAndPath>();
             dllsToBeUsedAsReferecesForPluginsInInstallation = new Dictionary<string, AssemblyNameAndPath>();
@@ -74,7 +75,7 @@ namespace DotNetKit
 
         public static void RegisterResolver(IList<string> customPaths)
         {
-            cachedAssemblies = new Dictionary<string, Assembly>();
+            cachedAssemblies = new ConcurrentDictionary<string, Assembly>();
 
             dllsToBeUsedAsReferecesForFeatures = new Dictionary<string, AssemblyNameAndPath>();
             dllsToBeUsedAsReferecesForPluginsInInstallation = new Dictionary<string, AssemblyNameAndPath>();
@@ -161,28 +162,28 @@ namespace DotNetKit
             assembly = LookupAssemblyFromListUsingName(dllsToBeUsedAsReferecesForPluginsInEnvironments, requestedAssembly.Name, args);
             if (assembly != null)
             {
-                cachedAssemblies.Add(requestedAssembly.FullName, assembly);
+                cachedAssemblies[requestedAssembly.FullName] = assembly;
                 return assembly;
             }
 
             assembly = LookupAssemblyFromListUsingName(dllsToBeUsedAsReferecesForExternalPaths, requestedAssembly.Name, args);
             if (assembly != null)
             {
-                cachedAssemblies.Add(requestedAssembly.FullName, assembly);
+                cachedAssemblies[requestedAssembly.FullName] = assembly;
                 return assembly;
             }
 
             assembly = LookupAssemblyFromListUsingName(dllsToBeUsedAsReferecesForPluginsInInstallation, requestedAssembly.Name, args);
             if (assembly != null)
             {
-                cachedAssemblies.Add(requestedAssembly.FullName, assembly);
+                cachedAssemblies[requestedAssembly.FullName] = assembly;
                 return assembly;
             }
 
             assembly = LookupAssemblyFromListUsingName(dllsToBeUsedAsReferecesForFeatures, requestedAssembly.Name, args);
             if (assembly != null)
             {
-                cachedAssemblies.Add(requestedAssembly.FullName, assembly);
+                cachedAssemblies[requestedAssembly.FullName] = assembly;
                 return assembly;
             }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -6,6 +7,12 @@ namespace DotNetKit
 {
     public static class IniFileParserHelper
     {
+        /// <summary>
+        /// Keys whose references are being expanded on this thread.
+        /// </summary>
+        [ThreadStatic]
+        private static List<string> keysBeingRead;
+
         /// <summary>
         /// Returns the text after the first '=' on the last line setting key, ignoring lines
         /// containing comment markers. Returns empty when no such line exists.
@@ -30,16 +37,26 @@ namespace DotNetKit
             if (match.Success)
             {
                 string recursiveKeyExtracted = match.Groups[1].Value;
-                // A self-reference such as "set A=%A%;x" is returned as is, which stops the
-                // recursion there.
-                if (recursiveKeyExtracted.Replace("%", string.Empty) == key)
+                // A self-reference such as "set A=%A%;x", or a reference back to a key being
+                // expanded, such as "set A=%B%" with "set B=%A%", is returned as is, which stops
+                // the recursion there.
+                if (recursiveKeyExtracted.Replace("%", string.Empty) == key || (keysBeingRead != null && keysBeingRead.Contains(recursiveKeyExtracted.Replace("%", string.Empty))))
                 {
                     // Split('=')[1] drops anything after a second '=' in the value.
                     return matchedLine.Split('=')[1];
                 }
 
-                // Two keys that refer to each other recurse without end.
-                string data = ReadProperty(reader, recursiveKeyExtracted.Replace("%", string.Empty));
+                keysBeingRead = keysBeingRead ?? new List<string>();
+                keysBeingRead.Add(key);
+                string data;
+                try
+                {
+                    data = ReadProperty(reader, recursiveKeyExtracted.Replace("%", string.Empty));
+                }
+                finally
+                {
+                    keysBeingRead.Remove(key);
+                }
                 if (string.IsNullOrEmpty(data))
                 {
                     return matchedLine.Split('=')[1];

@@ -57,6 +57,7 @@ namespace Tekla.Technology.Akit.UserScript
                         catch
                         {
                         }
+                        proc.Dispose();
                         // This ends the loop even when starting the program failed, so at most one
                         // start is attempted.
                         i = macro.Length + 1;

@@ -121,10 +121,10 @@ namespace Tekla.BIM.Geometry
                 var halfLength = line.Length() / 2;
                 var cental = line.Origin;
 
-                // cental is the chord's middle. The general circumcenter formula runs only when
-                // arcPoint is no more than about halfLength from it. Otherwise cental itself becomes
-                // the center and limit is set.
-                if (new Segment2(cental, arcPoint).Length() - halfLength < GeometryTolerance.Model.Distance)
+                // cental is the chord's middle. The general circumcenter formula runs unless
+                // arcPoint is about halfLength from it, on the circle with the chord as diameter.
+                // Then cental itself becomes the center and limit is set.
+                if (Math.Abs(new Segment2(cental, arcPoint).Length() - halfLength) >= GeometryTolerance.Model.Distance)
                 {
                     Vector2 zeroPt = startPoint; // Local zero point is needed to increase precision.
 

@@ -124,7 +124,7 @@ namespace Tekla.BIM.Geometry
             // Fewer than two points is collinear by definition, since any one point lies on some
             // line.
             Vector3 first, second;
-            var enumerator = points.GetEnumerator();
+            using var enumerator = points.GetEnumerator();
 
             /* first next + skip of 2 first points to start check */
             if (enumerator.MoveNext(out first) == false || enumerator.MoveNext(out second) == false)

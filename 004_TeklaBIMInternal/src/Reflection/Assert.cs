@@ -42,9 +42,7 @@ namespace Tekla.BIM.Internal.Reflection
 
         public static void IsInstanceOf<T>(object obj, string message, params object[] args)
         {
-            // The args are not passed on here, so placeholders in the message stay unformatted in
-            // the null case.
-            IsNotNull(obj, message);
+            IsNotNull(obj, message, args);
 
             if (!typeof(T).IsInstanceOfType(obj))
             {
