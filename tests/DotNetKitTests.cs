@@ -28,13 +28,15 @@ namespace Tekla.Tests
                 "set UNSET=%NOWHERE%\\x",
                 "set SELF=%SELF%;more",
                 "set PING=%PONG%\\a",
-                "set PONG=%PING%\\b");
+                "set PONG=%PING%\\b",
+                "set EQ=a=b");
 
             Assert.Equal("c:\\tekla", IniFileParserHelper.ReadProperty(reader, "ROOT"));
             Assert.Equal("c:\\tekla\\models", IniFileParserHelper.ReadProperty(reader, "MODELS"));
             Assert.Equal("%NOWHERE%\\x", IniFileParserHelper.ReadProperty(reader, "UNSET"));
             Assert.Equal("%SELF%;more", IniFileParserHelper.ReadProperty(reader, "SELF"));
             Assert.Equal("%PING%\\b\\a", IniFileParserHelper.ReadProperty(reader, "PING"));
+            Assert.Equal("a=b", IniFileParserHelper.ReadProperty(reader, "EQ"));
             Assert.Equal(string.Empty, IniFileParserHelper.ReadProperty(reader, "MISSING"));
             Assert.Throws<ArgumentNullException>(() => IniFileParserHelper.ReadProperty(null, "ROOT"));
         }

@@ -42,8 +42,8 @@ namespace DotNetKit
                 // the recursion there.
                 if (recursiveKeyExtracted.Replace("%", string.Empty) == key || (keysBeingRead != null && keysBeingRead.Contains(recursiveKeyExtracted.Replace("%", string.Empty))))
                 {
-                    // Split('=')[1] drops anything after a second '=' in the value.
-                    return matchedLine.Split('=')[1];
+                    // Splitting in two keeps any further '=' in the value.
+                    return matchedLine.Split(new[] { '=' }, 2)[1];
                 }
 
                 keysBeingRead = keysBeingRead ?? new List<string>();
@@ -59,14 +59,14 @@ namespace DotNetKit
                 }
                 if (string.IsNullOrEmpty(data))
                 {
-                    return matchedLine.Split('=')[1];
+                    return matchedLine.Split(new[] { '=' }, 2)[1];
                 }
 
                 // For example, with "set B=c:\x" and "set A=%B%\y", A reads as "c:\x\y".
-                return matchedLine.Split('=')[1].Replace(recursiveKeyExtracted, data);
+                return matchedLine.Split(new[] { '=' }, 2)[1].Replace(recursiveKeyExtracted, data);
             }
 
-            return matchedLine.Split('=')[1];
+            return matchedLine.Split(new[] { '=' }, 2)[1];
         }
     }
 }
