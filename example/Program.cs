@@ -27,45 +27,45 @@ namespace Example
 
         public static void Main()
         {
-            // 001: an INI property and the host folders.
+            // DotNetKit: an INI property and the host folders.
             var ini = Path.GetTempFileName();
             File.WriteAllLines(ini, new[] { "set ROOT=/opt/models", "set MODELS=%ROOT%/current" });
-            Console.WriteLine("001 MODELS = " + IniFileParserHelper.ReadProperty(new FileReader(ini), "MODELS"));
-            Console.WriteLine("001 bin folder = " + CommonInteropData.GetBinDir());
-            Console.WriteLine("001 version = " + CommonInteropData.GetVersionLabelText());
-            Console.WriteLine("001 program data = " + CommonInteropData.GetProgramDataFolder());
-            Console.WriteLine("001 user data = " + CommonInteropData.GetUserDataFolder());
+            Console.WriteLine("DotNetKit MODELS = " + IniFileParserHelper.ReadProperty(new FileReader(ini), "MODELS"));
+            Console.WriteLine("DotNetKit bin folder = " + CommonInteropData.GetBinDir());
+            Console.WriteLine("DotNetKit version = " + CommonInteropData.GetVersionLabelText());
+            Console.WriteLine("DotNetKit program data = " + CommonInteropData.GetProgramDataFolder());
+            Console.WriteLine("DotNetKit user data = " + CommonInteropData.GetUserDataFolder());
 
-            // 003: a few geometry calls.
+            // Tekla.BIM.Geometry: a few geometry calls.
             var face = new Face3(new[] { new Vector3(0, 0, 0), new Vector3(4, 0, 0), new Vector3(4, 3, 0), new Vector3(0, 3, 0) });
-            Console.WriteLine("003 face area = " + face.Area() + ", contains (1,1,0): " + face.Contains(new Vector3(1, 1, 0)));
+            Console.WriteLine("Geometry face area = " + face.Area() + ", contains (1,1,0): " + face.Contains(new Vector3(1, 1, 0)));
             var hull = new List<Vector3> { new Vector3(0, 0, 0), new Vector3(2, 0, 0), new Vector3(1, 1, 0), new Vector3(2, 2, 0), new Vector3(0, 2, 0) }.MakeConvexPolygon();
-            Console.WriteLine("003 convex hull = " + string.Join(" ", hull));
+            Console.WriteLine("Geometry convex hull = " + string.Join(" ", hull));
             var circle = new Circle2().FromThreePoints(new Vector2(0, 0), new Vector2(4, 0), new Vector2(2, 1));
-            Console.WriteLine("003 circle through three points: centre " + circle.Center + ", radius " + circle.Radius);
+            Console.WriteLine("Geometry circle through three points: centre " + circle.Center + ", radius " + circle.Radius);
 
-            // 004: work sent to a synchronization context with its own pump thread.
+            // Tekla.BIM.Internal: work sent to a synchronization context with its own pump thread.
             using (var context = new ThreadSynchronizationContext(true))
             {
                 int pumpThread = 0;
                 context.Send(_ => pumpThread = Thread.CurrentThread.ManagedThreadId, null);
-                Console.WriteLine("004 Send ran on thread " + pumpThread + ", called from thread " + Thread.CurrentThread.ManagedThreadId);
+                Console.WriteLine("Internal Send ran on thread " + pumpThread + ", called from thread " + Thread.CurrentThread.ManagedThreadId);
             }
 
-            // 005: a collection helper and a debug listener.
+            // Tekla.BIM: a collection helper and a debug listener.
             var names = new List<string> { "beam" };
             names.AddRangeIfNew(new[] { "beam", "column", "column" });
-            Console.WriteLine("005 names = " + string.Join(", ", names));
-            var listener = Debug.CreateListener(Console.Write, message => Console.WriteLine("005 debug: " + message));
+            Console.WriteLine("BIM names = " + string.Join(", ", names));
+            var listener = Debug.CreateListener(Console.Write, message => Console.WriteLine("BIM debug: " + message));
             Debug.Listeners.Add(listener);
             Debug.Print("{0} names", names.Count);
             Debug.Listeners.Remove(listener);
 
-            // 006: applied attributes and dialog data, with the host stand-in's values.
+            // Tekla.Structures.Dialog.Data: applied attributes and dialog data, with the host stand-in's values.
             var column = new Beam(Beam.BeamTypeEnum.COLUMN);
             column.SelectAppliedAttributes(MaterialType.Concrete);
             column.SelectDefaultEndPoints(MaterialType.Concrete, new Vector3(1000, 2000, 0));
-            Console.WriteLine("006 column: " + column.Profile + " " + column.Material + " from Z " + column.StartPoint.Z + " to Z " + column.EndPoint.Z);
+            Console.WriteLine("Dialog.Data column: " + column.Profile + " " + column.Material + " from Z " + column.StartPoint.Z + " to Z " + column.EndPoint.Z);
             StructuresDataStorage.SetVariables(new Hashtable { { "height", 2400.0 }, { "AtDepth", 1 } });
             DialogData.GetCurrentValuesFromTs("stair");
             var stair = new CustomPart { Name = "stair" };
@@ -73,12 +73,12 @@ namespace Example
             stair.SetCurrentValues();
             stair.ApplyCurrentPositionValues();
             stair.GetAttribute("height", ref height);
-            Console.WriteLine("006 stair: height " + height + ", depth " + stair.Position.Depth);
+            Console.WriteLine("Dialog.Data stair: height " + height + ", depth " + stair.Position.Depth);
 
-            // 002: the host runs the macro, which starts the program of XS_MACRO_DIRECTORY.
-            Console.WriteLine("002 XS_MACRO_DIRECTORY = " + Environment.GetEnvironmentVariable("XS_MACRO_DIRECTORY"));
+            // Tekla.Technology.Akit.UserScript: the host runs the macro, which starts the program of XS_MACRO_DIRECTORY.
+            Console.WriteLine("UserScript XS_MACRO_DIRECTORY = " + Environment.GetEnvironmentVariable("XS_MACRO_DIRECTORY"));
             Script.Run(new Host());
-            Console.WriteLine("002 macro finished");
+            Console.WriteLine("UserScript macro finished");
         }
     }
 }

@@ -1,6 +1,7 @@
 /*
  * Stand-in: a plain stand-in of the host application's native library, not the host itself. It gives
- * fixed applied values, one set per material type, for the entry points that 006's public calls reach.
+ * fixed applied values, one set per material type, for the entry points that the public calls of
+ * Tekla.Structures.Dialog.Data reach.
  * Built into libteklastructures_application.so beside the assemblies (stubs/Host.targets); the struct
  * layouts agree with stubs/Tekla.Structures/ModelInternal.cs.
  */
