@@ -23,13 +23,13 @@ namespace DotNetKit
         /// Each dictionary maps an assembly full name to its file. When two files share a full
         /// name, the first one indexed is kept.
         /// </summary>
-        private static Dictionary<string, AssemblyNameAndPath> dllsToBeUsedAsReferecesForFeatures;
+        private static Dictionary<string, AssemblyNameAndPath> dllsToBeUsedAsReferencesForFeatures;
 
-        private static Dictionary<string, AssemblyNameAndPath> dllsToBeUsedAsReferecesForPluginsInInstallation;
+        private static Dictionary<string, AssemblyNameAndPath> dllsToBeUsedAsReferencesForPluginsInInstallation;
 
-        private static Dictionary<string, AssemblyNameAndPath> dllsToBeUsedAsReferecesForExternalPaths;
+        private static Dictionary<string, AssemblyNameAndPath> dllsToBeUsedAsReferencesForExternalPaths;
 
-        private static Dictionary<string, AssemblyNameAndPath> dllsToBeUsedAsReferecesForPluginsInEnvironments;
+        private static Dictionary<string, AssemblyNameAndPath> dllsToBeUsedAsReferencesForPluginsInEnvironments;
 
         private static ConcurrentDictionary<string, Assembly> cachedAssemblies;
 
@@ -48,17 +48,17 @@ namespace DotNetKit
         {
             cachedAssemblies = new ConcurrentDictionary<string, Assembly>();
 
-            dllsToBeUsedAsReferecesForFeatures = new Dictionary<string, AssemblyNameAndPath>();
-            dllsToBeUsedAsReferecesForPluginsInInstallation = new Dictionary<string, AssemblyNameAndPath>();
-            dllsToBeUsedAsReferecesForExternalPaths = new Dictionary<string, AssemblyNameAndPath>();
-            dllsToBeUsedAsReferecesForPluginsInEnvironments = new Dictionary<string, AssemblyNameAndPath>();
+            dllsToBeUsedAsReferencesForFeatures = new Dictionary<string, AssemblyNameAndPath>();
+            dllsToBeUsedAsReferencesForPluginsInInstallation = new Dictionary<string, AssemblyNameAndPath>();
+            dllsToBeUsedAsReferencesForExternalPaths = new Dictionary<string, AssemblyNameAndPath>();
+            dllsToBeUsedAsReferencesForPluginsInEnvironments = new Dictionary<string, AssemblyNameAndPath>();
 
-            CacheFeaturesReferenceDlls(featuresFolders, dllsToBeUsedAsReferecesForFeatures);
-            CachePluginReferencesFromFolder(Path.Combine(ExecutingPath, @"plugins\Tekla"), new List<string>(), dllsToBeUsedAsReferecesForPluginsInInstallation);
+            CacheFeaturesReferenceDlls(featuresFolders, dllsToBeUsedAsReferencesForFeatures);
+            CachePluginReferencesFromFolder(Path.Combine(ExecutingPath, @"plugins\Tekla"), new List<string>(), dllsToBeUsedAsReferencesForPluginsInInstallation);
 
             // Files under a Features subfolder of the user extensions folder are left out of
             // this index.
-            CachePluginReferencesFromFolder(userExtensionsFolder, new List<string> { Path.DirectorySeparatorChar + "Features" + Path.DirectorySeparatorChar }, dllsToBeUsedAsReferecesForPluginsInEnvironments);
+            CachePluginReferencesFromFolder(userExtensionsFolder, new List<string> { Path.DirectorySeparatorChar + "Features" + Path.DirectorySeparatorChar }, dllsToBeUsedAsReferencesForPluginsInEnvironments);
 
             if (externalPaths != null)
             {
@@ -66,7 +66,7 @@ namespace DotNetKit
                 {
                     // Relative paths are taken against the folder of this assembly.
                     string path = ToAbsolutePath(customPath);
-                    CachePluginReferencesFromFolder(path, new List<string>(), dllsToBeUsedAsReferecesForExternalPaths);
+                    CachePluginReferencesFromFolder(path, new List<string>(), dllsToBeUsedAsReferencesForExternalPaths);
                 }
             }
 
@@ -77,17 +77,17 @@ namespace DotNetKit
         {
             cachedAssemblies = new ConcurrentDictionary<string, Assembly>();
 
-            dllsToBeUsedAsReferecesForFeatures = new Dictionary<string, AssemblyNameAndPath>();
-            dllsToBeUsedAsReferecesForPluginsInInstallation = new Dictionary<string, AssemblyNameAndPath>();
-            dllsToBeUsedAsReferecesForExternalPaths = new Dictionary<string, AssemblyNameAndPath>();
-            dllsToBeUsedAsReferecesForPluginsInEnvironments = new Dictionary<string, AssemblyNameAndPath>();
+            dllsToBeUsedAsReferencesForFeatures = new Dictionary<string, AssemblyNameAndPath>();
+            dllsToBeUsedAsReferencesForPluginsInInstallation = new Dictionary<string, AssemblyNameAndPath>();
+            dllsToBeUsedAsReferencesForExternalPaths = new Dictionary<string, AssemblyNameAndPath>();
+            dllsToBeUsedAsReferencesForPluginsInEnvironments = new Dictionary<string, AssemblyNameAndPath>();
 
             if (customPaths != null)
             {
                 foreach (var customPath in customPaths)
                 {
                     string path = ToAbsolutePath(customPath);
-                    CachePluginReferencesFromFolder(path, new List<string>(), dllsToBeUsedAsReferecesForExternalPaths);
+                    CachePluginReferencesFromFolder(path, new List<string>(), dllsToBeUsedAsReferencesForExternalPaths);
                 }
             }
 
@@ -133,25 +133,25 @@ namespace DotNetKit
             }
 
             // Try to find it from the list data.
-            assembly = LookupAssemblyFromListUsingFullName(dllsToBeUsedAsReferecesForPluginsInEnvironments, requestedAssembly.FullName, args);
+            assembly = LookupAssemblyFromListUsingFullName(dllsToBeUsedAsReferencesForPluginsInEnvironments, requestedAssembly.FullName, args);
             if (assembly != null)
             {
                 return assembly;
             }
 
-            assembly = LookupAssemblyFromListUsingFullName(dllsToBeUsedAsReferecesForExternalPaths, requestedAssembly.FullName, args);
+            assembly = LookupAssemblyFromListUsingFullName(dllsToBeUsedAsReferencesForExternalPaths, requestedAssembly.FullName, args);
             if (assembly != null)
             {
                 return assembly;
             }
 
-            assembly = LookupAssemblyFromListUsingFullName(dllsToBeUsedAsReferecesForPluginsInInstallation, requestedAssembly.FullName, args);
+            assembly = LookupAssemblyFromListUsingFullName(dllsToBeUsedAsReferencesForPluginsInInstallation, requestedAssembly.FullName, args);
             if (assembly != null)
             {
                 return assembly;
             }
 
-            assembly = LookupAssemblyFromListUsingFullName(dllsToBeUsedAsReferecesForFeatures, requestedAssembly.FullName, args);
+            assembly = LookupAssemblyFromListUsingFullName(dllsToBeUsedAsReferencesForFeatures, requestedAssembly.FullName, args);
             if (assembly != null)
             {
                 return assembly;
@@ -159,28 +159,28 @@ namespace DotNetKit
 
             // Name-only match ignores version and key; the first entry in dictionary order is
             // used.
-            assembly = LookupAssemblyFromListUsingName(dllsToBeUsedAsReferecesForPluginsInEnvironments, requestedAssembly.Name, args);
+            assembly = LookupAssemblyFromListUsingName(dllsToBeUsedAsReferencesForPluginsInEnvironments, requestedAssembly.Name, args);
             if (assembly != null)
             {
                 cachedAssemblies[requestedAssembly.FullName] = assembly;
                 return assembly;
             }
 
-            assembly = LookupAssemblyFromListUsingName(dllsToBeUsedAsReferecesForExternalPaths, requestedAssembly.Name, args);
+            assembly = LookupAssemblyFromListUsingName(dllsToBeUsedAsReferencesForExternalPaths, requestedAssembly.Name, args);
             if (assembly != null)
             {
                 cachedAssemblies[requestedAssembly.FullName] = assembly;
                 return assembly;
             }
 
-            assembly = LookupAssemblyFromListUsingName(dllsToBeUsedAsReferecesForPluginsInInstallation, requestedAssembly.Name, args);
+            assembly = LookupAssemblyFromListUsingName(dllsToBeUsedAsReferencesForPluginsInInstallation, requestedAssembly.Name, args);
             if (assembly != null)
             {
                 cachedAssemblies[requestedAssembly.FullName] = assembly;
                 return assembly;
             }
 
-            assembly = LookupAssemblyFromListUsingName(dllsToBeUsedAsReferecesForFeatures, requestedAssembly.Name, args);
+            assembly = LookupAssemblyFromListUsingName(dllsToBeUsedAsReferencesForFeatures, requestedAssembly.Name, args);
             if (assembly != null)
             {
                 cachedAssemblies[requestedAssembly.FullName] = assembly;
@@ -211,9 +211,9 @@ namespace DotNetKit
         /// Returns the first entry whose simple name matches, ignoring case; returns null when none
         /// matches or the load fails.
         /// </summary>
-        private static Assembly LookupAssemblyFromListUsingName(IDictionary<string, AssemblyNameAndPath> loopUpDictionary, string name, ResolveEventArgs args)
+        private static Assembly LookupAssemblyFromListUsingName(IDictionary<string, AssemblyNameAndPath> lookUpDictionary, string name, ResolveEventArgs args)
         {
-            foreach (var kvp in loopUpDictionary)
+            foreach (var kvp in lookUpDictionary)
             {
                 if (kvp.Value.AssemblyName.Name.Equals(name, StringComparison.OrdinalIgnoreCase))
                 {
@@ -224,11 +224,11 @@ namespace DotNetKit
             return null;
         }
 
-        private static Assembly LookupAssemblyFromListUsingFullName(IDictionary<string, AssemblyNameAndPath> loopUpDictionary, string fullName, ResolveEventArgs args)
+        private static Assembly LookupAssemblyFromListUsingFullName(IDictionary<string, AssemblyNameAndPath> lookUpDictionary, string fullName, ResolveEventArgs args)
         {
-            if (loopUpDictionary.ContainsKey(fullName))
+            if (lookUpDictionary.ContainsKey(fullName))
             {
-                return LoadAssemblyFromDisk(loopUpDictionary[fullName], args);
+                return LoadAssemblyFromDisk(lookUpDictionary[fullName], args);
             }
 
             return null;
@@ -255,13 +255,13 @@ namespace DotNetKit
         /// <summary>
         /// Adds the folder's DLLs to the given index; keys already present keep their first file.
         /// </summary>
-        private static void CachePluginReferencesFromFolder(string basePathDirectory, IList<string> exclusions, IDictionary<string, AssemblyNameAndPath> dllsToBeUsedAsReferecesForPluginsInInstallation)
+        private static void CachePluginReferencesFromFolder(string basePathDirectory, IList<string> exclusions, IDictionary<string, AssemblyNameAndPath> dllsToBeUsedAsReferences)
         {
             foreach (var pair in EnumerateDllReferencesFromPathAndSubFolders(basePathDirectory, exclusions))
             {
-                if (!dllsToBeUsedAsReferecesForPluginsInInstallation.ContainsKey(pair.Key))
+                if (!dllsToBeUsedAsReferences.ContainsKey(pair.Key))
                 {
-                    dllsToBeUsedAsReferecesForPluginsInInstallation.Add(pair.Key, pair.Value);
+                    dllsToBeUsedAsReferences.Add(pair.Key, pair.Value);
                 }
             }
         }
@@ -270,7 +270,7 @@ namespace DotNetKit
         /// Takes a semicolon-separated folder list. Empty entries and a bare "Features" entry are
         /// dropped, and the rest are made absolute.
         /// </summary>
-        private static void CacheFeaturesReferenceDlls(string configuredSettingsFolders, IDictionary<string, AssemblyNameAndPath> dllsToBeUsedAsReferecesForFeaturesIn)
+        private static void CacheFeaturesReferenceDlls(string configuredSettingsFolders, IDictionary<string, AssemblyNameAndPath> dllsToBeUsedAsReferencesForFeaturesIn)
         {
             var folders = new List<string>();
             foreach (var item in configuredSettingsFolders.Split(new[] { ";" }, StringSplitOptions.RemoveEmptyEntries))
@@ -289,9 +289,9 @@ namespace DotNetKit
             {
                 foreach (var pair in EnumerateDllReferencesFromPathAndSubFolders(path, exclusion))
                 {
-                    if (!dllsToBeUsedAsReferecesForFeaturesIn.ContainsKey(pair.Key))
+                    if (!dllsToBeUsedAsReferencesForFeaturesIn.ContainsKey(pair.Key))
                     {
-                        dllsToBeUsedAsReferecesForFeaturesIn.Add(pair.Key, pair.Value);
+                        dllsToBeUsedAsReferencesForFeaturesIn.Add(pair.Key, pair.Value);
                     }
                 }
             }

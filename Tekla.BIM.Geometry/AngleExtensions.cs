@@ -45,9 +45,9 @@ namespace Tekla.BIM.Geometry
             var result = new Matrix4();
 
             // Cache other variables
-            var c = rotationAxis.X * rotationAxis.Y;
-            var d = rotationAxis.X * rotationAxis.Z;
-            var e = rotationAxis.Y * rotationAxis.Z;
+            var xy = rotationAxis.X * rotationAxis.Y;
+            var xz = rotationAxis.X * rotationAxis.Z;
+            var yz = rotationAxis.Y * rotationAxis.Z;
             var cosA = Math.Cos(rotationAngle.Radians);
             var sinA = Math.Sin(rotationAngle.Radians);
 
@@ -56,13 +56,13 @@ namespace Tekla.BIM.Geometry
             // Off-diagonal terms pair as shared*(1 - cosA) plus or minus axis*sinA, and flipping
             // those signs rotates by the opposite angle. For axis Z at 90 degrees, cosA is 0 and
             // sinA is 1, so [1,0] is 1, [0,1] is -1 and [0,0], [1,1] are 0.
-            result[1, 0] = c * (1 - cosA) + rotationAxis.Z * sinA;
-            result[2, 0] = d * (1 - cosA) - rotationAxis.Y * sinA;
-            result[0, 1] = c * (1 - cosA) - rotationAxis.Z * sinA;
+            result[1, 0] = xy * (1 - cosA) + rotationAxis.Z * sinA;
+            result[2, 0] = xz * (1 - cosA) - rotationAxis.Y * sinA;
+            result[0, 1] = xy * (1 - cosA) - rotationAxis.Z * sinA;
             result[1, 1] = rotationAxis.Y * rotationAxis.Y * (1 - cosA) + cosA;
-            result[2, 1] = e * (1 - cosA) + rotationAxis.X * sinA;
-            result[0, 2] = d * (1 - cosA) + rotationAxis.Y * sinA;
-            result[1, 2] = e * (1 - cosA) - rotationAxis.X * sinA;
+            result[2, 1] = yz * (1 - cosA) + rotationAxis.X * sinA;
+            result[0, 2] = xz * (1 - cosA) + rotationAxis.Y * sinA;
+            result[1, 2] = yz * (1 - cosA) - rotationAxis.X * sinA;
             result[2, 2] = rotationAxis.Z * rotationAxis.Z * (1 - cosA) + cosA;
 
             return result;

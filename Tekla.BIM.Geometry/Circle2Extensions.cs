@@ -30,9 +30,9 @@ namespace Tekla.BIM.Geometry
             var limit = false;
             var center = new Vector2();
 
-            // When a center is found, limit picks the radius. With limit set, the center is cental
-            // and the radius is half the start-end distance; otherwise the radius is the distance
-            // from startPoint to the computed center.
+            // When a center is found, limit picks the radius. With limit set, the center is the
+            // chord's middle and the radius is half the start-end distance; otherwise the radius is
+            // the distance from startPoint to the computed center.
             if (CircumCentreOf3Points(startPoint, endPoint, arcPoint, ref center, ref limit))
             {
                 return limit
@@ -103,13 +103,13 @@ namespace Tekla.BIM.Geometry
         /// <param name="startPoint">The start point.</param>
         /// <param name="endPoint">The end point.</param>
         /// <param name="arcPoint">The arc point.</param>
-        /// <param name="cirumCentre">The cirum centre.</param>
+        /// <param name="circumCentre">The circum centre.</param>
         /// <param name="limit">if set to <c>true</c> [limit].</param>
         private static bool CircumCentreOf3Points(
             Vector2 startPoint,
             Vector2 endPoint,
             Vector2 arcPoint,
-            ref Vector2 cirumCentre,
+            ref Vector2 circumCentre,
             ref bool limit)
         {
             var success = false;
@@ -119,12 +119,12 @@ namespace Tekla.BIM.Geometry
             {
                 var line = new Segment2(startPoint, endPoint);
                 var halfLength = line.Length() / 2;
-                var cental = line.Origin;
+                var chordMiddle = line.Origin;
 
-                // cental is the chord's middle. The general circumcenter formula runs unless
-                // arcPoint is about halfLength from it, on the circle with the chord as diameter.
-                // Then cental itself becomes the center and limit is set.
-                if (Math.Abs(new Segment2(cental, arcPoint).Length() - halfLength) >= GeometryTolerance.Model.Distance)
+                // The general circumcenter formula runs unless arcPoint is about halfLength from the
+                // chord's middle, on the circle with the chord as diameter. Then chordMiddle itself
+                // becomes the center and limit is set.
+                if (Math.Abs(new Segment2(chordMiddle, arcPoint).Length() - halfLength) >= GeometryTolerance.Model.Distance)
                 {
                     Vector2 zeroPt = startPoint; // Local zero point is needed to increase precision.
 
@@ -141,15 +141,15 @@ namespace Tekla.BIM.Geometry
                     // distant center.
                     if (Math.Abs(d) > double.Epsilon)
                     {
-                        cirumCentre.X = zeroPt.X + (((ep.Y * sp.SquaredLength) - (sp.Y * ep.SquaredLength)) / d);
-                        cirumCentre.Y = zeroPt.Y + (((sp.X * ep.SquaredLength) - (ep.X * sp.SquaredLength)) / d);
+                        circumCentre.X = zeroPt.X + (((ep.Y * sp.SquaredLength) - (sp.Y * ep.SquaredLength)) / d);
+                        circumCentre.Y = zeroPt.Y + (((sp.X * ep.SquaredLength) - (ep.X * sp.SquaredLength)) / d);
                         success = true;
                     }
                 }
                 else
                 {
-                    cirumCentre.X = cental.X;
-                    cirumCentre.Y = cental.Y;
+                    circumCentre.X = chordMiddle.X;
+                    circumCentre.Y = chordMiddle.Y;
                     limit = true;
                     success = true;
                 }

@@ -49,7 +49,7 @@ namespace Tekla.BIM.Geometry
             // The test is on direction, not distance, so the sideways offset allowed from the line
             // grows with distance from first.
             return (first - other).TryGetNormalized(out otherDirection) == false ||
-                   tolerance.TolerableAngle(Math.Abs(direction.Dot(otherDirection)), 1);
+                   tolerance.TolerableAngle(Math.Abs(direction.Dot(otherDirection)), GeometryTolerance.ExactDotStraight);
         }
 
         /// <summary>

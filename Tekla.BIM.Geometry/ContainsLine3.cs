@@ -33,7 +33,7 @@ namespace Tekla.BIM.Geometry
         {
             // Containment means the distance to the infinite line is within tolerance of zero, so
             // there are no end limits.
-            return tolerance.TolerableDistance(line.DistanceTo(point), 0);
+            return tolerance.TolerableDistance(line.DistanceTo(point), GeometryTolerance.ExactDistanceZero);
         }
 
         /// <summary>

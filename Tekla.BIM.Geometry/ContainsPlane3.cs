@@ -34,7 +34,7 @@ namespace Tekla.BIM.Geometry
         public static bool Contains(this Plane3 plane, Vector3 point, GeometryTolerance? tolerance = null)
         {
             // A point is contained when its distance from the plane is within tolerance of zero.
-            return tolerance.TolerableDistance(plane.DistanceTo(point), 0);
+            return tolerance.TolerableDistance(plane.DistanceTo(point), GeometryTolerance.ExactDistanceZero);
         }
 
         /// <summary>

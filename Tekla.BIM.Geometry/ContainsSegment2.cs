@@ -34,15 +34,15 @@ namespace Tekla.BIM.Geometry
             // First require the point to be on the infinite line; the end distances below then
             // confine it to the segment span.
             double distance = point.DistanceTo(segment.AsLine2());
-            if (tolerance.TolerableDistance(distance, 0))
+            if (tolerance.TolerableDistance(distance, GeometryTolerance.ExactDistanceZero))
             {
                 // A point on the line lies between the ends when neither end is farther away than
                 // the segment length. On a segment from 0 to 10, point 4 gives 4 and 6 and passes,
-                // while point 12 gives u = 12 and fails.
-                double u = (segment.NegativeEnd - point).Length;
-                double v = (segment.PositiveEnd - point).Length;
-                double w = segment.Length();
-                return u.LessOrEqual(tolerance, w) && v.LessOrEqual(tolerance, w);
+                // while point 12 lies 12 from the negative end and fails.
+                double toNegativeEnd = (segment.NegativeEnd - point).Length;
+                double toPositiveEnd = (segment.PositiveEnd - point).Length;
+                double length = segment.Length();
+                return toNegativeEnd.LessOrEqual(tolerance, length) && toPositiveEnd.LessOrEqual(tolerance, length);
             }
             else
             {
@@ -73,7 +73,7 @@ namespace Tekla.BIM.Geometry
         {
             // The absolute dot product near 1 accepts segments running in either direction. Both
             // ends must then lie on this segment.
-            return tolerance.TolerableAngle(Math.Abs(segment.Direction.Dot(otherSegment.Direction)), 1) &&
+            return tolerance.TolerableAngle(Math.Abs(segment.Direction.Dot(otherSegment.Direction)), GeometryTolerance.ExactDotStraight) &&
                 segment.Contains(otherSegment.NegativeEnd, tolerance) && 
                 segment.Contains(otherSegment.PositiveEnd, tolerance);
         }

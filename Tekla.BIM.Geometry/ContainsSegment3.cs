@@ -32,7 +32,7 @@ namespace Tekla.BIM.Geometry
         {
             // This is the distance to the segment itself, not its line, so points beyond either
             // end fail.
-            return tolerance.TolerableDistance(segment.DistanceTo(point), 0);
+            return tolerance.TolerableDistance(segment.DistanceTo(point), GeometryTolerance.ExactDistanceZero);
         }
 
         /// <summary>

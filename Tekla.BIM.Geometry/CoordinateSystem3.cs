@@ -181,17 +181,17 @@ namespace Tekla.BIM.Geometry
             // F3 keeps three decimals and uses the current culture, so the decimal separator
             // varies by culture. An origin of (1,2,3) prints as (1.000, 2.000, 3.000) where the
             // separator is a dot.
-            var f = new System.Func<Vector3, string>(
+            var formatVector = new System.Func<Vector3, string>(
                 v => string.Format("({0}, {1}, {2})", v.X.ToString("F3"), v.Y.ToString("F3"), v.Z.ToString("F3")));
 
             // The output is for display only; systems differing below 0.0005 in every component
             // print the same.
             return string.Format(
                 "O:{0} X:{1} Y:{2} Z:{3}",
-                f(this.origin),
-                f(this.UnitX),
-                f(this.UnitY),
-                f(this.UnitZ));
+                formatVector(this.origin),
+                formatVector(this.UnitX),
+                formatVector(this.UnitY),
+                formatVector(this.UnitZ));
         }
     }
 }

@@ -29,10 +29,10 @@ namespace Tekla.BIM.Geometry
         /// </summary>
         public static bool Equivalent(this Tekla.Common.Geometry.UnitVector3 direction, Tekla.Common.Geometry.UnitVector3 otherDirection, bool acceptCollinear, GeometryTolerance? tolerance)
         {
-            double num = direction.Dot(otherDirection);
+            double dot = direction.Dot(otherDirection);
             // With acceptCollinear, Abs makes opposite directions (dot -1) count as equivalent.
             // Without it they differ by 2 and fail.
-            return tolerance.TolerableAngle(acceptCollinear ? Math.Abs(num) : num, 1.0);
+            return tolerance.TolerableAngle(acceptCollinear ? Math.Abs(dot) : dot, GeometryTolerance.ExactDotStraight);
         }
 
         public static bool Equivalent(this Tekla.Common.Geometry.Vector3 vector, Tekla.Common.Geometry.Vector3 otherVector)
@@ -46,7 +46,7 @@ namespace Tekla.BIM.Geometry
         /// </summary>
         public static bool Equivalent(this Tekla.Common.Geometry.Vector3 vector, Tekla.Common.Geometry.Vector3 otherVector, GeometryTolerance? tolerance)
         {
-            return tolerance.TolerableDistance(Tekla.Common.Geometry.DistanceVector3.DistanceTo(vector, otherVector), 0.0);
+            return tolerance.TolerableDistance(Tekla.Common.Geometry.DistanceVector3.DistanceTo(vector, otherVector), GeometryTolerance.ExactDistanceZero);
         }
 
         public static bool Equivalent(this Tekla.Common.Geometry.Line3 line, Tekla.Common.Geometry.Line3 otherLine)

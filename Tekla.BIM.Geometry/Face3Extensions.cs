@@ -114,7 +114,7 @@ namespace Tekla.BIM.Geometry
             // For every edge, counts the edges within model distance of it, including itself. In a
             // simple closed loop that count is 3: the edge and its two neighbours.
             return edges.Select(currentEdge => edges.Count(
-                edge => EquivalentExtensions.Equivalent(DistanceSegment3.DistanceTo(currentEdge, edge), 0.0, GeometryTolerance.Model))).Any(count => count != 3);
+                edge => EquivalentExtensions.Equivalent(DistanceSegment3.DistanceTo(currentEdge, edge), GeometryTolerance.ExactDistanceZero, GeometryTolerance.Model))).Any(count => count != 3);
         }
 
         /// <summary>

@@ -20,15 +20,15 @@ namespace Tekla.BIM.Geometry
             }
 
             // find intersection
-            Vector3 interesection = line.ClosestPointTo(other);
+            Vector3 intersection = line.ClosestPointTo(other);
 
             // make sure intersection is on other line
-            if (!other.Contains(interesection, GeometryTolerance.Exact))
+            if (!other.Contains(intersection, GeometryTolerance.Exact))
             {
                 return null;
             }
 
-            return interesection;
+            return intersection;
         }
 
         /// <summary>
@@ -47,15 +47,15 @@ namespace Tekla.BIM.Geometry
             }
 
             // find intersection
-            Vector3 interesection = line.ClosestPointTo(other);
+            Vector3 intersection = line.ClosestPointTo(other);
 
             // make sure intersection is on other line
-            if (!other.Contains(interesection, tolerance))
+            if (!other.Contains(intersection, tolerance))
             {
                 return null;
             }
 
-            return interesection;
+            return intersection;
         }
 
         [DebuggerStepThrough]

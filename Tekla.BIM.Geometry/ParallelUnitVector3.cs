@@ -20,7 +20,7 @@ namespace Tekla.BIM.Geometry
             // The absolute value of the dot product makes opposite directions count as parallel: a
             // dot of -1 becomes 1, the same as for equal directions. When no tolerance is given,
             // the tolerance extension picks the default.
-            return tolerance.TolerableAngle(Math.Abs(direction.Dot(otherDirection)), 1d);
+            return tolerance.TolerableAngle(Math.Abs(direction.Dot(otherDirection)), GeometryTolerance.ExactDotStraight);
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace Tekla.BIM.Geometry
         {
             // Perpendicular means a dot product near 0. No absolute value is needed here because
             // the target 0 is symmetric in sign. For example, (1,0,0)·(0,1,0) = 0.
-            return tolerance.TolerableAngle(direction.Dot(otherDirection), 0d);
+            return tolerance.TolerableAngle(direction.Dot(otherDirection), GeometryTolerance.ExactDotPerpendicular);
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace Tekla.BIM.Geometry
             // A point within model distance tolerance of its foot on the plane counts as on the
             // plane. This has to be decided first, because a near-zero vector cannot be normalized
             // reliably.
-            if (GeometryTolerance.Model.TolerableDistance(vertexLine.Length, 0d))
+            if (GeometryTolerance.Model.TolerableDistance(vertexLine.Length, GeometryTolerance.ExactDistanceZero))
             {
                 // Vertex is on plane
                 return PlaneSideClassification.OnPlane;

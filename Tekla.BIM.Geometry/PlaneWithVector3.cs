@@ -93,7 +93,7 @@ namespace Tekla.BIM.Geometry
 
             // Needs at least three distinct points that are not all collinear. Fewer points, or
             // points on one line, leave the normal undefined.
-            if (polygon.Count >= 3 && !CollinearVector3.Collinear((IEnumerable<Vector3>)polygon, tolerance))
+            if (polygon.Count >= 3 && !CollinearVector3.Collinear(polygon, tolerance))
             {
                 UnitVector3 normal;
                 // Newell's method is tried first, since it sums over every point in the polygon.

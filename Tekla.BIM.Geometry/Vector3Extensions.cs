@@ -17,24 +17,24 @@ namespace Tekla.BIM.Geometry {
 					return list;
 				}
 				// The first point is kept so a closed loop can link the last point back to it.
-				Vector3 obj = enumerator.Current;
-				Vector3 p = obj;
+				Vector3 firstPoint = enumerator.Current;
+				Vector3 previousPoint = firstPoint;
 				while (enumerator.MoveNext())
 				{
-					if (!filterDuplicates || !p.Equivalent(enumerator.Current, tolerance))
+					if (!filterDuplicates || !previousPoint.Equivalent(enumerator.Current, tolerance))
 					{
-						list.Add(new Segment3(p, enumerator.Current));
+						list.Add(new Segment3(previousPoint, enumerator.Current));
 					}
 					// The previous point advances even when a segment is skipped, so duplicate
 					// runs collapse to one point.
-					p = enumerator.Current;
+					previousPoint = enumerator.Current;
 				}
 				if (asClosedLoop)
 				{
 					// Closing segment is skipped when the loop already ends on its start point.
-					if (!filterDuplicates || !obj.Equivalent(p, tolerance))
+					if (!filterDuplicates || !firstPoint.Equivalent(previousPoint, tolerance))
 					{
-						list.Add(new Segment3(p, obj));
+						list.Add(new Segment3(previousPoint, firstPoint));
 					}
 				}
 				return list;
@@ -68,7 +68,7 @@ namespace Tekla.BIM.Geometry {
 		/// </summary>
 		public static int RemoveDuplicates(this IList<Vector3> points, GeometryTolerance? tolerance = null)
 		{
-			int num = 0;
+			int removedCount = 0;
 			for (int i = 0; i < points.Count; i++)
 			{
 				for (int j = i + 1; j < points.Count; j++)
@@ -79,11 +79,11 @@ namespace Tekla.BIM.Geometry {
 						// Stepping back keeps the index on the element that shifted into the
 						// removed slot.
 						j--;
-						num++;
+						removedCount++;
 					}
 				}
 			}
-			return num;
+			return removedCount;
 		}
 
 		public static Vector3 Rotate(this Vector3 vector, Angle angle, UnitVector3 rotationAxis)
@@ -103,19 +103,19 @@ namespace Tekla.BIM.Geometry {
 
 		public static double CalculateLength(this IList<Vector3> polygon)
 		{
-			double num = 0.0;
+			double length = 0.0;
 			// Open polyline: no segment from last point back to first.
 			for (int i = 0; i < polygon.Count - 1; i++)
 			{
-				num += (polygon[i + 1] - polygon[i]).Length;
+				length += (polygon[i + 1] - polygon[i]).Length;
 			}
-			return num;
+			return length;
 		}
 
 		public static Vector3 GetCentroid(this IList<Vector3> points)
 		{
 			// An empty list throws from Aggregate.
-			return points.Aggregate((Vector3 a, Vector3 b) => a + b) / ((double)points.Count * 1.0);
+			return points.Aggregate((a, b) => a + b) / points.Count;
 		}
 
 		/// <summary>

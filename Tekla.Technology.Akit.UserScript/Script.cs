@@ -10,37 +10,37 @@ namespace Tekla.Technology.Akit.UserScript
         public static void Run(Tekla.Technology.Akit.IScript akit)
         {
             string path = "";
-            string l = "";
-            string s1 = "";
-            string s2 = "";
-            string s3 = "";
+            string language = "";
+            string startFailedMessage = "";
+            string notFoundMessage = "";
+            string closedMessage = "";
 
-            Tekla.Structures.TeklaStructuresSettings.GetAdvancedOption("XS_LANGUAGE", ref l);
+            Tekla.Structures.TeklaStructuresSettings.GetAdvancedOption("XS_LANGUAGE", ref language);
             Tekla.Structures.TeklaStructuresSettings.GetAdvancedOption("XS_MACRO_DIRECTORY", ref path);
 
-            if (l == "RUSSIAN")
+            if (language == "RUSSIAN")
             {
-                s1 = "Macro \"NumberingDrawingHistory\" невозможно запустить.";
-                s2 = "Файл \"NumberingDrawingHistory.exe\" не найти.";
-                s3 = "Macro \"NumberingDrawingHistory\" закрытый!";
+                startFailedMessage = "Macro \"NumberingDrawingHistory\" невозможно запустить.";
+                notFoundMessage = "Файл \"NumberingDrawingHistory.exe\" не найти.";
+                closedMessage = "Macro \"NumberingDrawingHistory\" закрытый!";
             }
             else
             {
-                s1 = "Unable to start macro \"Titles\".";
-                s2 = "File \"NumberingDrawingHistory.exe\" not found.";
-                s3 = "Macro \"NumberingDrawingHistory\" closed!";
+                startFailedMessage = "Unable to start macro \"Titles\".";
+                notFoundMessage = "File \"NumberingDrawingHistory.exe\" not found.";
+                closedMessage = "Macro \"NumberingDrawingHistory\" closed!";
             }
 
             // XS_MACRO_DIRECTORY may list several folders separated by semicolons, and they are
             // searched in that order.
-            string[] macro = path.Split(';');
-            for (int i = 0; i < macro.Length; i++)
+            string[] macroDirectories = path.Split(';');
+            for (int i = 0; i < macroDirectories.Length; i++)
             {
                 // Errors from a malformed folder entry are ignored, and the search moves on to the
                 // next folder.
                 try
                 {
-                    string exe = macro[i] + @"\modeling\NumberingDrawingHistory.exe";
+                    string exe = macroDirectories[i] + @"\modeling\NumberingDrawingHistory.exe";
                     Process proc = new Process();
                     
                     // Folders without the program are skipped, so only the first folder that has
@@ -60,7 +60,7 @@ namespace Tekla.Technology.Akit.UserScript
                         proc.Dispose();
                         // This ends the loop even when starting the program failed, so at most one
                         // start is attempted.
-                        i = macro.Length + 1;
+                        i = macroDirectories.Length + 1;
                     }
                 }
                 catch

@@ -50,8 +50,7 @@ namespace Tekla.BIM.Internal.Reflection
         {
             try
             {
-                object fieldValue = fieldInfo.GetValue(obj);
-                value = (TValue)fieldValue;
+                value = (TValue)fieldInfo.GetValue(obj);
                 return true;
             }
             catch

@@ -88,7 +88,7 @@ namespace Tekla.BIM.Internal.Reflection
         /// The lookup walks the base chain with DeclaredOnly, so unlike the getter it does find
         /// private setters in base classes.
         /// </summary>
-        private static void SetPropertyValue<TField>(this System.Type type, string propertyName, object instance, TField propertyValue)
+        private static void SetPropertyValue<TProperty>(this System.Type type, string propertyName, object instance, TProperty propertyValue)
         {
             BindingFlags bindingFlags =
                 BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.SetProperty

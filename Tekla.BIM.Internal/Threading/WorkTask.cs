@@ -56,8 +56,7 @@ namespace Tekla.BIM.Internal.Threading
 
         public bool WaitOne()
         {
-            // The value -1 means wait with no timeout.
-            return this.WaitOne(-1);
+            return this.WaitOne(Timeout.Infinite);
         }
 
         public bool WaitOne(int millisecondsTimeout)
