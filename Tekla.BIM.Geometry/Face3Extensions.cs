@@ -126,16 +126,16 @@ namespace Tekla.BIM.Geometry
         /// <param name="otherEdge">The next closest edge.</param>
         public static void GetClosestEdges(this Face3 face, Vector3 referencePoint, out Segment3? firstEdge, out Segment3? otherEdge)
         {
-            List<Segment3> closests = face.GetEdgeSegments()
+            List<Segment3> closestEdges = face.GetEdgeSegments()
                 .OrderBy(edge => DistanceSegment3.DistanceTo(edge, referencePoint))
                 .ToList();
             // First does not fail on this path, because a face has at least three points and
             // therefore at least three edges.
-            firstEdge = closests.First();
+            firstEdge = closestEdges.First();
             Segment3? firstSegment = firstEdge;
             // The closest edge is excluded by the 0.83 test, since its dot with itself is 1.
             // otherEdge is null when no edge qualifies.
-            otherEdge = closests.FirstOrDefault(segment => AreCompatibleEdges(firstSegment.Value, segment, face.Plane));
+            otherEdge = closestEdges.FirstOrDefault(segment => AreCompatibleEdges(firstSegment.Value, segment, face.Plane));
         }
 
         /// <summary>
